@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace DragonRescue3D
+{
+	[ExecuteInEditMode]
+	public class Background : MonoBehaviour
+	{	
+		/// <summary>
+		/// If not specified any other way, the object is made not editable in the
+		/// Inspector UI so the designers don't accidentally make changes to it.
+		/// </summary>
+		void Start ()
+		{
+			GameObject editorContainer = gameObject;
+			editorContainer.hideFlags = editorContainer.hideFlags | HideFlags.NotEditable;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace DragonRescue3D
+{
+	/// <summary>
+	/// Reloads the currently loaded level, effectively restarting the current level.
+	/// </summary>
+	public class ReplayLvlBtn : MonoBehaviour
+	{
+		private void OnMouseDown ()
+		{
+			Application.LoadLevel (Application.loadedLevel);
+		}
+	}
+}
