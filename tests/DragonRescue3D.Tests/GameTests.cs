@@ -1,3 +1,4 @@
+using DragonRescue3D.Example;
 using UnityEngine;
 using Xunit;
 
@@ -6,7 +7,7 @@ using Xunit;
 namespace DragonRescue3D.Tests
 {
 	/// <summary>
-	/// Builds small levels from the game's classes and drives them as the host does.
+	/// Builds small levels from the game's classes, as the example does, and drives them as the host does.
 	/// </summary>
 	public class GameTests
 	{
@@ -16,29 +17,21 @@ namespace DragonRescue3D.Tests
 			PlayerPrefs.DeleteAll ();
 		}
 
-		private static GameObject Block (string colour, float x, float y, GameObject pop, GameObject score)
+		/// <summary>
+		/// Builds the level of these rows (see Level) and starts it.
+		/// </summary>
+		private static Level Play (params string[] rows)
 		{
-			GameObject block = new GameObject (colour);
-			block.tag = colour;
-			block.transform.position = new Vector3 (x, y, 0f);
-			DestructibleBlock destructibleBlock = block.AddComponent<DestructibleBlock> ();
-			destructibleBlock._popPrefab = pop;
-			destructibleBlock._scoreAdditionPrefab = score;
-			return block;
+			Level level = new Level (rows);
+			Engine.Frame (0f);
+			return level;
 		}
 
 		[Fact]
 		public void ClickingABlockPopsItsGroup ()
 		{
-			GameObject pop = new GameObject ("Pop"), score = new GameObject ("Score");
-			pop.SetActive (false);
-			score.SetActive (false);
-			GameObject manager = new GameObject ("GamePlayManager");
-			manager.transform.position = new Vector3 (0f, 10f, 0f);
-			manager.AddComponent<AudioSource> ();
-			manager.AddComponent<GamePlayManager> ();
-			GameObject red = Block ("Red", 0f, 1f, pop, score), joined = Block ("Red", 0f, 0f, pop, score), blue = Block ("Blue", 1f, 1f, pop, score);
-			Engine.Frame (0f);
+			Level level = Play ("rb", "r.");
+			GameObject red = level.Cells [0, 1], joined = level.Cells [0, 0], blue = level.Cells [1, 1];
 			red.SendMessage ("OnMouseDown");
 			Assert.True (red == null && joined == null);
 			Assert.False (blue == null);
