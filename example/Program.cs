@@ -35,6 +35,8 @@ namespace DragonRescue3D.Example
 			endLvlMsg.NextLevelBtn.AddComponent<NextLvlBtn> ();
 			endLvlMsg.RestartLevelBtn = Child (message, "RestartBtn");
 			endLvlMsg.RestartLevelBtn.AddComponent<RestartBtn> ();
+			endLvlMsg.NextLevelBtn.SetActive (false);
+			endLvlMsg.RestartLevelBtn.SetActive (false);
 
 			GameObject rocket = Place ("Rocket", -3f, 0f);
 			rocket.tag = "Rocket";
