@@ -75,6 +75,10 @@ namespace UnityEngine
 			List<RaycastHit> hits = new List<RaycastHit> ();
 			foreach (GameObject gameObject in GameObject._scene)
 			{
+				if (!gameObject.activeInHierarchy)
+				{
+					continue;
+				}
 				Transform box = gameObject.transform;
 				float near = 0f, far = maxDistance;
 				bool holdsOrigin = true;
@@ -86,7 +90,7 @@ namespace UnityEngine
 					near = Math.Max (near, Math.Min (enter, exit));
 					far = Math.Min (far, Math.Max (enter, exit));
 				}
-				if (gameObject.activeInHierarchy && !holdsOrigin && near <= far)
+				if (!holdsOrigin && near <= far)
 				{
 					hits.Add (new RaycastHit { transform = box });
 				}
