@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Pending = (float due, UnityEngine.Object owner, System.Action run);
 
@@ -266,14 +267,7 @@ namespace UnityEngine
 		/// </summary>
 		public T[] GetComponentsInChildren<T> () where T : Component
 		{
-			List<T> found = new List<T> ();
-			foreach (Component component in gameObject._components)
-			{
-				if (component is T)
-				{
-					found.Add ((T) component);
-				}
-			}
+			List<T> found = new List<T> (gameObject._components.OfType<T> ());
 			foreach (Transform child in transform._children)
 			{
 				found.AddRange (child.GetComponentsInChildren<T> ());
