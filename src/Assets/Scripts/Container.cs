@@ -11,8 +11,7 @@ namespace DragonRescue3D
 		/// </summary>
 		void Start ()
 		{
-			GameObject editorContainer = gameObject;
-			editorContainer.hideFlags = editorContainer.hideFlags | HideFlags.NotEditable;
+			gameObject.hideFlags = gameObject.hideFlags | HideFlags.NotEditable;
 		}
 	}
 }
