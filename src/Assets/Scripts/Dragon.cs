@@ -49,18 +49,18 @@ namespace DragonRescue3D
 		{
 			get
 			{
-				bool isGrounded = false;
+				bool isStranded = false;
 				Ray downRay = new Ray (transform.position, Vector3.down);
 				RaycastHit[] collisionGridObjects = Physics.RaycastAll (downRay);
 				foreach (RaycastHit rayHit in collisionGridObjects)
 				{
 					if (rayHit.transform.GetComponent<GridObject> () != null)
 					{
-						isGrounded = true;
+						isStranded = true;
 						break;
 					}
 				}
-				return isGrounded;
+				return isStranded;
 			}
 		}
 	}
