@@ -109,18 +109,18 @@ namespace DragonRescue3D
 				// SmartLevelsMap - level system //
 				///////////////////////////////////
 
-				int cs = PlayerPrefs.GetInt("DragonRescue3D.Score", 0);
-				if(cs < 5000)
+				int score = PlayerPrefs.GetInt("DragonRescue3D.Score", 0);
+				if(score < 5000)
 				{
 					LevelsMap.CompleteLevel(LevelNumber, 1);
 				}
 				
-				if (cs >= 5000 && cs < 10000)
+				if (score >= 5000 && score < 10000)
 				{
 					LevelsMap.CompleteLevel(LevelNumber, 2);
 				} 
 				
-				if (cs >= 10000)
+				if (score >= 10000)
 				{
 					LevelsMap.CompleteLevel(LevelNumber, 3);
 				}
